@@ -125,7 +125,7 @@ public class DailyRewardLogic : MonoBehaviour
 				
 				SettingsManager.SetCarBought ("keyCar" + guiStoreLogic.dailyRewardCarID.ToString (), true);
 
-				Button btEarnedCarReward = guiStoreLogic.btOkInfoReward;
+				UIWidget btEarnedCarReward = guiStoreLogic.btOkInfoReward;
 				GUIStoreButton storeButton = btEarnedCarReward.GetComponent<GUIStoreButton>();
 				storeButton.function = GUIStoreButton.StoreButtonFunction.ShowEarnedCar;
 

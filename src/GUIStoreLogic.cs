@@ -435,6 +435,7 @@ public class GUIStoreLogic : GUILogic
 
     public void ShowInternetFailedPanel(bool show)
     {
+        NGUITools.SetActive(pnNoInternet.gameObject, show);
     }
 
     public void ShowDailyRewardsPanel(bool show)

@@ -95,8 +95,8 @@ public class GUIWorkshopLogic : GUILogic, GUIFacebookScreenshotModeExtension
 
 	public void LoadCar ()
 	{
-		infoCar = MySingleton<Manager>.Instance.carsInfoPrefabs[MySingleton<Manager>.Instance.GetIndexArrayPosFromId(MySingleton<Manager>.Instance.indexCurrentCar)];
-		GameObject carPrefab = Resources.Load(infoCar.idName) as GameObject;
+		this.infoCar = MySingleton<Manager>.Instance.carsInfoPrefabs[MySingleton<Manager>.Instance.GetIndexArrayPosFromId(MySingleton<Manager>.Instance.indexCurrentCar)];
+		GameObject carPrefab = Resources.Load(this.infoCar.idName) as GameObject;
 		currentCar = (GameObject) Instantiate(carPrefab, carContainer.position, carContainer.rotation);
 		// This local shadows the field; this.infoCar is the template the new component is
 		// initialized from.

@@ -104,7 +104,7 @@ public class ManagerAnalytics : MonoBehaviour
 
     void Start()
     {
-
+        Init();
     }
 
 
@@ -120,7 +120,7 @@ public class ManagerAnalytics : MonoBehaviour
 
     public void Init()
     {
-
+        amplitudeController = new AmplitudeController();
     }
 
     public void FireStartApp()
@@ -134,6 +134,10 @@ public class ManagerAnalytics : MonoBehaviour
 
     public void FireCarUnlocked(string carID, string unlockType)    // free_user/premium_user
     {
+        data = new Dictionary<string, object>();
+        data.Add(DataIds.car_id.ToString(), carID);
+        data.Add(DataIds.unlock_type.ToString(), unlockType);
+        FireEvent(EventType.car_unlocked, data, true);
     }
 
     public void FireBlueprintFound(string blueprintID, string carID, string zone, string gameMode, string jumpButton) 
@@ -166,18 +170,34 @@ public class ManagerAnalytics : MonoBehaviour
 
     public void FirePhotoMode(string carID, string location, string zone)
     {
+        data = new Dictionary<string, object>();
+        data.Add(DataIds.car_id.ToString(), carID);
+        data.Add(DataIds.location.ToString(), location);
+        data.Add(DataIds.zone.ToString(), zone);
+        FireEvent(EventType.photo_mode, data, true);
     }
 
     public void FireCustomization(string carID, string currencyType) // gold/mtx
     {
+        data = new Dictionary<string, object>();
+        data.Add(DataIds.car_id.ToString(), carID);
+        data.Add(DataIds.currency_type.ToString(), currencyType);
+        FireEvent(EventType.customization, data, true);
     }
 
     public void FireRewardedVideo(string adplacement)
     {
+        data = new Dictionary<string, object>();
+        data.Add(DataIds.adplacement.ToString(), adplacement);
+        FireEvent(EventType.rewarded_video, data, true);
     }
 
     public void FireIAPClicked(string item, string placement) // cuando se clicka en un item, se envía item y placement
     {
+        data = new Dictionary<string, object>();
+        data.Add(DataIds.item.ToString(), item);
+        data.Add(DataIds.placement.ToString(), placement);
+        FireEvent(EventType.IAP_clicked, data, true);
     }
 
     public void FireGetIpCountry(string result, string server)
@@ -190,7 +210,10 @@ public class ManagerAnalytics : MonoBehaviour
 
     private void FireEvent(EventType eventType, Dictionary<string, object> dictData, bool amplitude)
     {
-        
+        if (amplitude)
+        {
+            amplitudeController.LogEvent(eventType.ToString(), dictData);
+        }
     }
 
     private void FireGAEvent(EventType eventType, Dictionary<string, object> dictData)
