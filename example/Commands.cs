@@ -102,11 +102,20 @@ public static class Commands
 				return found.gameObject;
 			}
 		}
+		// A name with no object of its own may name a component type ("GUIWorkshopLogic").
+		foreach (GameObject go in Host.Objects.ToArray())
+		{
+			if ((includeInactive || go.activeInHierarchy) && go.GetComponents<Component>().Any(c => c.GetType().Name == path))
+			{
+				return go;
+			}
+		}
 		throw new ArgumentException(path + " not found" + (includeInactive ? "" : " or inactive"));
 	}
 
 	private static void Click(string path)
 	{
+		Host.StartPending();
 		Host.Send(Find(path, false), "OnClick");
 	}
 

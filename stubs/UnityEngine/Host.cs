@@ -105,12 +105,7 @@ namespace UnityEngine
 			keys.UnionWith(pressed);
 			pressed.Clear();
 			MonoBehaviour[] all = objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToArray();
-			foreach (MonoBehaviour m in all)
-				if (m.live && !m.started)
-				{
-					m.started = true;
-					Call(m, "Start");
-				}
+			StartPending();
 			foreach (MonoBehaviour m in all)
 				if (m.live && m.started) Call(m, "FixedUpdate");
 			foreach (MonoBehaviour m in all)
@@ -141,6 +136,17 @@ namespace UnityEngine
 				Guard(levels[index]);
 			}
 			keys.Clear();
+		}
+
+		/// Host surface: Start on the live scripts not started yet, as a frame does before a tap reaches them.
+		public static void StartPending()
+		{
+			foreach (MonoBehaviour m in objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToArray())
+				if (m.live && !m.started)
+				{
+					m.started = true;
+					Call(m, "Start");
+				}
 		}
 
 		/// OnApplicationQuit on every component, then PlayerPrefs are saved.
