@@ -41,7 +41,7 @@ public static partial class World
 	}
 
 	/// <summary>
-	/// A car: body and LOD renderers, rigidbody, collider and an interior camera.
+	/// A car: body (in its default colour) and LOD renderers, rigidbody, collider and an interior camera.
 	/// </summary>
 	private static InfoCar CarPrefab(int id, string idName, InfoCar.PurchasablePack pack, bool purchasable, bool paintable, Color color)
 	{
@@ -59,7 +59,7 @@ public static partial class World
 		car.AddComponent<Collider>();
 		CarVisuals visuals = car.AddComponent<CarVisuals>();
 		visuals.Body = Add("Body", car.transform);
-		visuals.Body.AddComponent<Renderer>().sharedMaterial = new Material();
+		visuals.Body.AddComponent<Renderer>().sharedMaterial = new Material { color = color };
 		Renderer lod = Add<Renderer>("BodyLOD1", car.transform);
 		lod.sharedMaterial = new Material();
 		visuals.paintableLODMesh = new[] { lod };

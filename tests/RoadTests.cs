@@ -12,4 +12,107 @@ public class RoadTests : WorldTest
 		Assert.Contains("UI Root/pnWorkshop/lbCredits: 0", output);
 		Assert.Contains("UI Root/pnWorkshop/lbDistanceUnit: km", output);
 	}
+
+	[Fact]
+	public void DoorFollowsTheCarAndCheckpointIsKept()
+	{
+		WorkshopDoorLogic door = Find<WorkshopDoorLogic>("Workshop");
+		string output = Run("enter DoorOpen Car", "send Workshop GetStatusBoolOpen", "exit DoorOpen Car", "send Workshop GetStatusBoolOpen",
+			"exit DoorInside Car", "send Workshop GetStatusBoolOpen", "get Manager currentLevelZoneName", "set Manager gameMode Checkpoint", "enter DoorInside Car");
+
+		Assert.Contains("GetStatusBoolOpen = True\nGetStatusBoolOpen = False\nGetStatusBoolOpen = True\ncurrentLevelZoneName = zone_city", output);
+		Assert.False(door.GetStatusBoolOpen());
+		Assert.Equal(3, Application.loadedLevel);
+		Assert.Equal(3, Manager.Instance.currentCheckPoint);
+	}
+
+	[Fact]
+	public void DoorIgnoresUntaggedAndUnpaintableBodies()
+	{
+		Run("enter DoorOpen Pedestrian");
+		Assert.False(Active("pnCantPaint"));
+
+		Run("enter DoorOpen OtherCar", "enter DoorInside OtherCar", "wait 0.1");
+		Assert.True(Active("pnCantPaint"));
+		Assert.False(Find<WorkshopDoorLogic>("Workshop").GetStatusBoolOpen());
+		Assert.Equal(2, Application.loadedLevel);
+	}
+
+	[Fact]
+	public void PedestrianWalksWithTheTrafficAI()
+	{
+		Animator animator = Find<Animator>("Pedestrian");
+		Run("set Pedestrian targetSpeed 3", "set Pedestrian steering -0.5", "set Pedestrian Rigidbody.constraints None");
+		Assert.Equal(1f, animator.GetFloat("Speed"));
+		Assert.Equal(-22.5f, animator.GetFloat("Direction"));
+		Assert.Equal(RigidbodyConstraints.FreezeRotation, Find<Rigidbody>("Pedestrian").constraints);
+
+		Find<Rigidbody>("Pedestrian").velocity = new Vector3(0, 0, 2);
+		Run("set Pedestrian targetSpeed 0.5");
+		Assert.Equal(0f, animator.GetFloat("Speed"));
+	}
+
+	[Fact]
+	public void AntiRollBarPushesTheWheelsApart()
+	{
+		string output = Run("set WheelLeft compression 0.2", "set WheelRight compression 0.1", "get WheelLeft AntiRollBarForce", "get WheelRight AntiRollBarForce");
+
+		Assert.Contains("AntiRollBarForce = 600\nAntiRollBarForce = -600", output);
+	}
+
+	[Fact]
+	public void FlareShowsBrieflyAndHidesWhenSparksStop()
+	{
+		Run("send Sparks ActiveFlare");
+		Assert.True(Active("Flare"));
+		Frames(1);
+		Assert.False(Active("Flare"));
+
+		Run("send Sparks ActiveFlare", "send Sparks Stop");
+		Assert.False(Active("Flare"));
+	}
+
+	[Fact]
+	public void RubbishTakesTheBodyColour()
+	{
+		Run("send Rubbish ChangeColor");
+
+		Assert.Equal(new Color(0.8f, 0.1f, 0.1f), Find<ParticleSystem>("Rubbish").startColor);
+		Assert.Same(Find<CarVisuals>("Car"), Find<RubbishParticles>("Rubbish").carVisual);
+	}
+
+	[Fact]
+	public void LightmapIndexIsSetOnEachEnable()
+	{
+		Run("set Lightmapped Renderer.lightmapIndex 0", "set Lightmapped active false", "set Lightmapped active true");
+
+		Assert.Equal(2, Find<Renderer>("Lightmapped").lightmapIndex);
+	}
+
+	[Fact]
+	public void TracerLogsTheStackAsAnError()
+	{
+		Assert.Contains("Error:    at System.Environment.get_StackTrace()\n   at Tracer.OnEnable()", Run("set Tracer active true"));
+	}
+
+	[Fact]
+	public void ResponsiveWidgetScalesForTheScreen()
+	{
+		UIResponsive responsive = Find<UIResponsive>("ResponsiveWidget");
+		UIWidget widget = Find<UIWidget>("ResponsiveWidget");
+
+		Assert.Contains("screenWidthLimit = 1630", Run("get ResponsiveWidget UIResponsive.screenWidthLimit"));
+		Assert.Equal(responsive.scaleCurve.Evaluate(1630f / 1136f), widget.transform.localScale.x);
+		Assert.Equal(new[] { 47, -8, -16, 16 }, new[] { widget.leftAnchor.absolute, widget.rightAnchor.absolute, widget.topAnchor.absolute, widget.bottomAnchor.absolute });
+	}
+
+	[Fact]
+	public void InternetTimeWaitsRealSecondsNotGameTime()
+	{
+		Frames(60, 1f);
+		Assert.False(Find<InternetTimeUtility>("Manager").HasTimeFromInternet());
+
+		Assert.Contains("Son las", Run("wait 0.8"));
+		Assert.True(Find<InternetTimeUtility>("Manager").HasTimeFromInternet());
+	}
 }
