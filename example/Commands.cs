@@ -85,7 +85,8 @@ public static class Commands
 	}
 
 	/// <summary>
-	/// An object by name or by path ("Camera/pnStore/Scroll View"); inactive ones only when asked.
+	/// An object by name or by path ("Camera/pnStore/Scroll View"), inactive ones only when asked,
+	/// else by the type of one of its components.
 	/// </summary>
 	public static GameObject Find(string path, bool includeInactive)
 	{
@@ -100,6 +101,14 @@ public static class Commands
 			if (found != null && (includeInactive || found.gameObject.activeInHierarchy))
 			{
 				return found.gameObject;
+			}
+		}
+		// Else the active object holding a component of that type ("GUIMenuLogic")
+		foreach (GameObject go in Host.Objects.ToArray())
+		{
+			if (go.activeInHierarchy && go.GetComponents<Component>().Any(c => c.GetType().Name == path))
+			{
+				return go;
 			}
 		}
 		throw new ArgumentException(path + " not found" + (includeInactive ? "" : " or inactive"));

@@ -48,11 +48,6 @@ public static partial class World
 		store.lbDailyReward = Label("lbDailyReward", daily.transform);
 		store.spriteCar = Add<UISprite>("spriteCar", daily.transform);
 		store.spriteCredits = Add<UISprite>("spriteCredits", daily.transform);
-		StoreButton(Fn.ShowThisPack, pnStore.transform).pack = InfoCar.PurchasablePack.pack1;
-		GUIStoreButton infoPackButton = StoreButton(Fn.ShowThisPack, pnStore.transform, "ShowThisInfoPack");
-		infoPackButton.infoPack = infoPackButton.gameObject.AddComponent<InfoPack>();
-		infoPackButton.infoPack.packId = InfoCar.PurchasablePack.pack2;
-		infoPackButton.infoPack.packNameKey = "pack_name_pack2";
 		StoreButton(Fn.ExitStore, pnStore.transform);
 
 		// Missing credits
@@ -85,6 +80,11 @@ public static partial class World
 		store.upArrow = StoreButton(Fn.UpArrow, pack).gameObject.AddComponent<UISprite>();
 		store.downArrow = StoreButton(Fn.DownArrow, pack).gameObject.AddComponent<UISprite>();
 		StoreButton(Fn.ShowStore, pack);
+		PackButton("ShowThisPack", pnStore, store.pnPackStore).pack = InfoCar.PurchasablePack.pack1;
+		GUIStoreButton infoPackButton = PackButton("ShowThisInfoPack", pnStore, store.pnPackStore);
+		infoPackButton.infoPack = infoPackButton.gameObject.AddComponent<InfoPack>();
+		infoPackButton.infoPack.packId = InfoCar.PurchasablePack.pack2;
+		infoPackButton.infoPack.packNameKey = "pack_name_pack2";
 		store.spinner = new Transform[3];
 		store.stopPointsCamera = new Transform[3];
 		store.currentCars = new GameObject[3];
@@ -138,7 +138,9 @@ public static partial class World
 		Fill(store, "pnInfo", pnInfo);
 		store.lbInfoTitle = Label("lbInfoTitle", pnInfo.transform);
 		store.lbInfoText = Label("lbInfoText", pnInfo.transform);
-		StoreButton(Fn.ShowStore, pnInfo.transform);
+		GUIStoreButton closeInfo = StoreButton(Fn.ShowStore, pnInfo.transform);
+		closeInfo.gameObject.AddComponent<UIButtonActivate>().target = pnInfo.gameObject;
+		closeInfo.GetComponent<UIButtonActivate>().state = false;
 		UIPanel pnInfoPurchaseFailed = Add<UIPanel>("pnInfoPurchaseFailed", camera, false);
 		Fill(store, "pnInfoPurchaseFailed", pnInfoPurchaseFailed);
 		StoreButton(Fn.HideInfoPurchaseFailed, pnInfoPurchaseFailed.transform);
@@ -152,5 +154,21 @@ public static partial class World
 		store.pnStarterPackBought = Add<UIPanel>("pnStarterPackBought", camera, false);
 		FillRest(store, "currentCar", "mainCamera", "currentPrefabs", "currentInfoCars");
 		root.SetActive(true);
+	}
+
+	/// <summary>
+	/// A ShowThisPack button that, like the scene's UIButtonActivate pair, shows the pack view
+	/// before the pack is shown and hides the store after.
+	/// </summary>
+	private static GUIStoreButton PackButton(string name, UIPanel store, UIPanel pack)
+	{
+		GameObject go = Add(name, store.transform);
+		go.AddComponent<UIButtonActivate>().target = pack.gameObject;
+		GUIStoreButton button = go.AddComponent<GUIStoreButton>();
+		button.function = Fn.ShowThisPack;
+		UIButtonActivate hide = go.AddComponent<UIButtonActivate>();
+		hide.target = store.gameObject;
+		hide.state = false;
+		return button;
 	}
 }

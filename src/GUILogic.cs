@@ -32,6 +32,8 @@ public abstract class GUILogic : MonoBehaviour
 	{
 		GUIStoreLogic store = MySingleton<Manager>.Instance.guiStoreLogic;
 		MySingleton<Manager>.Instance.guiStoreLogic = null;
+		// The spinner cars go with the store level: the next opening loads them again
+		MySingleton<Manager>.Instance.alreadyLoaded = false;
 		if (store)
 		{
 			Destroy(store.transform.root.gameObject);

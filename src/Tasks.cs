@@ -74,9 +74,16 @@ public class RewardCredit : RewardItem
 		rewardAmount = amount;
 	}
 
+	/// <summary>
+	/// Credits the wallet and tells the registered screen, which shows the new balance.
+	/// </summary>
 	public override void GiveReward()
 	{
 		Unibiller.CreditBalance("credits", rewardAmount);
+		if (MySingleton<Manager>.Instance.guiLogic)
+		{
+			MySingleton<Manager>.Instance.guiLogic.OnRewardClaimed(this);
+		}
 	}
 }
 

@@ -247,6 +247,19 @@ public class TweenTransform : UITweener
 	}
 }
 
+/// Activates or deactivates its target when tapped.
+public class UIButtonActivate : MonoBehaviour
+{
+	public GameObject target;
+	public bool state = true;
+
+	void OnClick()
+	{
+		if (target != null)
+			NGUITools.SetActive(target, state);
+	}
+}
+
 /// A colour picker: a new value is reported to onChange, with current set to the picker.
 public class UIColorPicker : MonoBehaviour
 {

@@ -49,8 +49,10 @@ namespace UnityEngine
 		/// engine default.
 		public static void Reset()
 		{
-			foreach (GameObject go in objects.ToArray())
-				if (go.transform.parentT == null) DestroyObject(go);
+			// Objects made while others are torn down (a singleton asked for in OnDisable) go too
+			for (int pass = 0; pass < 3 && objects.Count > 0; pass++)
+				foreach (GameObject go in objects.ToArray())
+					if (go.transform.parentT == null) DestroyObject(go);
 			foreach (GameObject go in objects)
 			{
 				go.destroyed = true;
