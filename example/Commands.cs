@@ -85,7 +85,8 @@ public static class Commands
 	}
 
 	/// <summary>
-	/// An object by name or by path ("Camera/pnStore/Scroll View"); inactive ones only when asked.
+	/// An object by name or by path ("Camera/pnStore/Scroll View"), inactive ones only when asked,
+	/// else by the type of one of its components.
 	/// </summary>
 	public static GameObject Find(string path, bool includeInactive)
 	{
