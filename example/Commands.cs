@@ -192,6 +192,16 @@ public static class Commands
 			float[] c = value.Split(' ', ',').Where(s => s.Length > 0).Select(Number).ToArray();
 			return new Color(c[0], c[1], c[2]);
 		}
+		if (type.IsArray)
+		{
+			string[] items = value.Split(',', StringSplitOptions.RemoveEmptyEntries);
+			Array array = Array.CreateInstance(type.GetElementType(), items.Length);
+			for (int i = 0; i < items.Length; i++)
+			{
+				array.SetValue(Convert(items[i].Trim(), type.GetElementType()), i);
+			}
+			return array;
+		}
 		return System.Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
 	}
 
