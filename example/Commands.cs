@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Threading;
 using UnityEngine;
 
@@ -14,11 +15,12 @@ public static class Commands
 	public const float FRAME = 1f / 30f;
 
 	/// <summary>
-	/// Runs one command line, then one frame. Returns false on quit.
+	/// Runs one command line, then one frame; a name with spaces is written in quotes. Returns false
+	/// on quit.
 	/// </summary>
 	public static bool Run(string line)
 	{
-		string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		string[] words = Regex.Matches(line, "\"[^\"]*\"|\\S+").Select(m => m.Value.Trim('"')).ToArray();
 		if (words.Length == 0)
 		{
 			return true;

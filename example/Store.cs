@@ -126,11 +126,11 @@ public static partial class World
 		// Reward shown
 		UIPanel pnInfoReward = Add<UIPanel>("pnInfoReward", camera, false);
 		Fill(store, "pnInfoReward", pnInfoReward);
-		UILabel quantity = Label("lbQuantity", pnInfoReward.transform);
+		store.wdContainerCreditsReward = Add<UIWidget>("ContainerCreditsReward", pnInfoReward.transform);
+		UILabel quantity = Label("lbQuantity", store.wdContainerCreditsReward.transform);
 		quantity.gameObject.AddComponent<UIAutoResizeLabel>();
 		Fill(store, "lbQuantity", quantity);
 		store.spCarReward = Add<UISprite>("spCarReward", pnInfoReward.transform, false);
-		store.wdContainerCreditsReward = Add<UIWidget>("ContainerCreditsReward", pnInfoReward.transform);
 		store.btOkInfoReward = StoreButton(Fn.HideInfoPanel, pnInfoReward.transform, "OkInfoReward").gameObject.AddComponent<UIWidget>();
 
 		// Info, purchase failed, no internet and the starter pack

@@ -44,7 +44,7 @@ public class DailyRewardLogic : MonoBehaviour
             guiStoreLogic.flagReset = true;
             Reset();
             CanCollect(SettingsManager.GetDayForDailyReward());
-            return false;
+            return true;
         }
          
 
@@ -154,7 +154,7 @@ public class DailyRewardLogic : MonoBehaviour
 
 	void NextDay(int currentDay)
 	{
-		SettingsManager.SetDayForDailyReward(currentDay +1);
+		SettingsManager.SetDayForDailyReward((currentDay +1) % KEY_TOTAL_REWARDS);
 		SettingsManager.SetTime (KEY_LAST_TIME_DAILY_REWARD_CLAIMED, Manager.Instance.timeManager.GetTimeFromInternetPlusLocalTimenZone ());
 		Manager.Instance.taskManager.taskDaily = Manager.Instance.taskManager.InitTaskDaily();
         UpdateDailyReward();		
