@@ -3,15 +3,22 @@ using UnityEngine;
 using Object = UnityEngine.Object;
 using Xunit;
 
-public class DailyRewardTests : WorldTest
+/// <summary>
+/// A world whose internet time has come, as the store's daily rewards need.
+/// </summary>
+public abstract class StoreTest : WorldTest
 {
-	public DailyRewardTests()
+	protected StoreTest()
 	{
 		for (int i = 0; i < 80 && !Object.FindObjectOfType<InternetTimeUtility>().HasTimeFromInternet(); i++)
 		{
 			Run("wait 0.1");
 		}
 	}
+}
+
+public class DailyRewardTests : StoreTest
+{
 
 	private const string FROM_HERE = "send \"UI Root\" OpenStore";
 

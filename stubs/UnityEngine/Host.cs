@@ -45,12 +45,12 @@ namespace UnityEngine
 			get { return Objects.Where(o => o.transform.parentT == null).ToArray(); }
 		}
 
-		/// Empties the world (the scene's scripts get OnDisable and OnDestroy) and restores every
-		/// engine default.
+		/// Empties the world (the scene's scripts get OnDisable and OnDestroy, also objects that
+		/// they create meanwhile) and restores every engine default.
 		public static void Reset()
 		{
-			foreach (GameObject go in objects.ToArray())
-				if (go.transform.parentT == null) DestroyObject(go);
+			for (GameObject[] roots; (roots = objects.Where(o => o.transform.parentT == null).ToArray()).Length > 0;)
+				foreach (GameObject go in roots) DestroyObject(go);
 			foreach (GameObject go in objects)
 			{
 				go.destroyed = true;
