@@ -45,11 +45,10 @@ namespace UnityEngine
 			get { return Objects.Where(o => o.transform.parentT == null).ToArray(); }
 		}
 
-		/// Empties the world (the scene's scripts get OnDisable and OnDestroy) and restores every
-		/// engine default.
+		/// Empties the world (the scene's scripts get OnDisable and OnDestroy, also objects that
+		/// they create meanwhile) and restores every engine default.
 		public static void Reset()
 		{
-			// Objects made while others are torn down (a singleton asked for in OnDisable) go too
 			for (int pass = 0; pass < 3 && objects.Count > 0; pass++)
 				foreach (GameObject go in objects.ToArray())
 					if (go.transform.parentT == null) DestroyObject(go);
