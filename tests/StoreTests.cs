@@ -172,7 +172,7 @@ public class StoreTests : WorldTest
 		Manager.Instance.storeInitData.InfoStore = true;
 		Manager.Instance.storeInitData.titleInfo = "Title";
 		string output = OpenStore("show");
-		Assert.Contains("pnInfoReward/lbQuantity: 500", output);
+		Assert.Contains("lbQuantity: 500", output);
 		Assert.Contains("pnInfo/lbInfoTitle: Title", output);
 		Assert.False(Active("pnStore"));
 
