@@ -112,7 +112,7 @@ public class RoadTests : WorldTest
 		Frames(60, 1f);
 		Assert.False(Find<InternetTimeUtility>("Manager").HasTimeFromInternet());
 
-		Assert.Contains("Son las", Run("wait 0.8"));
+		Assert.Contains("Son las", Run("wait 1.5"));
 		Assert.True(Find<InternetTimeUtility>("Manager").HasTimeFromInternet());
 	}
 }

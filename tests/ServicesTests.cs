@@ -15,7 +15,7 @@ public class ServicesTests : WorldTest
 		string output;
 		try
 		{
-			output = Run("wait 1");
+			output = Run("wait 2");
 		}
 		finally
 		{

@@ -40,11 +40,6 @@ namespace UnityEngine
 			get { return objects.Where(o => !o.transform.root.gameObject.isAsset).ToArray(); }
 		}
 
-		public static IEnumerable<GameObject> Roots
-		{
-			get { return Objects.Where(o => o.transform.parentT == null).ToArray(); }
-		}
-
 		/// Empties the world (the scene's scripts get OnDisable and OnDestroy, also objects that
 		/// they create meanwhile) and restores every engine default.
 		public static void Reset()

@@ -14,7 +14,6 @@ namespace UnityEngine
 		/// Game time, advanced by each frame.
 		public static float time { get { return (float)timeD; } }
 		public static float deltaTime { get; internal set; }
-		public static float fixedDeltaTime = 0.02f;
 		public static int frameCount { get; internal set; }
 		/// The real clock since start.
 		public static float realtimeSinceStartup { get { return (float)clock.Elapsed.TotalSeconds; } }
@@ -49,7 +48,6 @@ namespace UnityEngine
 
 		public static void Log(object message) { Console.Out.WriteLine(message ?? "Null"); }
 		public static void Log(object message, Object context) { Log(message); }
-		public static void LogWarning(object message) { Log("Warning: " + message); }
 		public static void LogError(object message) { Log("Error: " + message); }
 		public static void LogError(object message, Object context) { LogError(message); }
 	}
@@ -70,7 +68,6 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static int loadedLevel { get; internal set; } = -1;
-		public static string persistentDataPath { get { return Directory.GetCurrentDirectory(); } }
 
 		/// Queued: at the end of the frame step the scene's roots not kept by DontDestroyOnLoad go and
 		/// the host's builder for that level runs.
