@@ -8,11 +8,9 @@ using UnityEngine;
 /// Base of NGUI's rectangles: four anchors whose offsets give its edges.
 public class UIRect : MonoBehaviour
 {
-	/// One edge's anchor: a target, a relative position on it and an offset in pixels.
+	/// One edge's anchor: an offset in pixels from the screen's edge.
 	public class AnchorPoint
 	{
-		public Transform target;
-		public float relative;
 		public int absolute;
 	}
 
@@ -23,19 +21,13 @@ public class UIRect : MonoBehaviour
 	/// Edges in pixels as UpdateAnchors last computed them.
 	public float left, right, bottom, top;
 
-	/// Recomputes the edges: the target's position (or the screen's corner), plus relative times the screen size, plus the offset.
+	/// Recomputes the edges from the screen's edges and the offsets.
 	public void UpdateAnchors()
 	{
-		left = Edge(leftAnchor, Screen.width, true);
-		right = Edge(rightAnchor, Screen.width, true);
-		bottom = Edge(bottomAnchor, Screen.height, false);
-		top = Edge(topAnchor, Screen.height, false);
-	}
-
-	static float Edge(AnchorPoint a, float size, bool horizontal)
-	{
-		float origin = a.target == null ? 0f : (horizontal ? a.target.position.x : a.target.position.y);
-		return origin + a.relative * size + a.absolute;
+		left = leftAnchor.absolute;
+		right = Screen.width + rightAnchor.absolute;
+		bottom = bottomAnchor.absolute;
+		top = Screen.height + topAnchor.absolute;
 	}
 }
 
