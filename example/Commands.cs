@@ -46,6 +46,7 @@ public static class Commands
 					Trigger(words[0] == "enter" ? "OnTriggerEnter" : "OnTriggerExit", words[1], words[2]);
 					break;
 				case "pick":
+					Host.StartPending();
 					UnityEngine.Object.FindObjectOfType<UIColorPicker>().value = new Color(Number(words[1]), Number(words[2]), Number(words[3]));
 					break;
 				case "send":
@@ -88,7 +89,7 @@ public static class Commands
 
 	/// <summary>
 	/// An object by name or by path ("Camera/pnStore/Scroll View"), inactive ones only when asked,
-	/// else by the type of one of its components.
+	/// else by tag or by the type of one of its components.
 	/// </summary>
 	public static GameObject Find(string path, bool includeInactive)
 	{
@@ -105,7 +106,13 @@ public static class Commands
 				return found.gameObject;
 			}
 		}
-		// A name with no object of its own may name a component type ("GUIWorkshopLogic").
+		// A name with no object of its own may name a tag ("Car": the player's car, the first one)
+		// or a component type ("GUIWorkshopLogic").
+		GameObject tagged = GameObject.FindGameObjectWithTag(path);
+		if (tagged != null)
+		{
+			return tagged;
+		}
 		foreach (GameObject go in Host.Objects.ToArray())
 		{
 			if ((includeInactive || go.activeInHierarchy) && go.GetComponents<Component>().Any(c => c.GetType().Name == path))
@@ -156,13 +163,21 @@ public static class Commands
 		{
 			target = new object[] { go }.Concat(go.GetComponents<Component>()).First(o => Member(o.GetType(), names[0]) != null);
 		}
+		object[] owners = new object[names.Length];
 		for (int i = start; i < names.Length; i++)
 		{
+			owners[i] = target;
 			MemberInfo member = Member(target.GetType(), names[i]);
 			if (i == names.Length - 1 && value != null)
 			{
 				Assign(target, member, value);
-				Console.WriteLine(path + " = " + Text(Get(target, member)));
+				// A struct on the path is a copy: it is written back to its owner, up to an object.
+				for (int j = i - 1; j >= start && target.GetType().IsValueType; j--)
+				{
+					Assign(owners[j], Member(owners[j].GetType(), names[j]), target);
+					target = owners[j];
+				}
+				Console.WriteLine(path + " = " + Text(Resolve(go, path, null)));
 				return null;
 			}
 			target = Get(target, member);
@@ -180,16 +195,19 @@ public static class Commands
 		return member is FieldInfo field ? field.GetValue(target) : ((PropertyInfo)member).GetValue(target);
 	}
 
-	private static void Assign(object target, MemberInfo member, string value)
+	/// <summary>
+	/// Writes a member: typed text is converted to its type, any other value is written as it is.
+	/// </summary>
+	private static void Assign(object target, MemberInfo member, object value)
 	{
 		if (member is FieldInfo field)
 		{
-			field.SetValue(target, Convert(value, field.FieldType));
+			field.SetValue(target, value is string text ? Convert(text, field.FieldType) : value);
 		}
 		else
 		{
 			PropertyInfo property = (PropertyInfo)member;
-			property.SetValue(target, Convert(value, property.PropertyType));
+			property.SetValue(target, value is string text ? Convert(text, property.PropertyType) : value);
 		}
 	}
 

@@ -19,6 +19,7 @@ public static partial class World
 		cars.Add(CarPrefab(2, "Car2", InfoCar.PurchasablePack.pack1, true, true, Color.green));
 		cars.Add(CarPrefab(3, "Car3", InfoCar.PurchasablePack.pack1, false, false, Color.white));
 		cars.Add(CarPrefab(4, "Car4", InfoCar.PurchasablePack.pack2, true, true, Color.black));
+		cars.Add(CarPrefab(5, "Car5", InfoCar.PurchasablePack.pack2, true, true, Color.white));
 		InfoCar dailyRewardCar = CarPrefab(MultigameResources.CAR_DAILY_REWARDS_ID_GAME_0, "Car" + MultigameResources.CAR_DAILY_REWARDS_ID_GAME_0, InfoCar.PurchasablePack.pack2, false, true, Color.red);
 		dailyRewardCar.iconName = MultigameResources.CAR_DAILY_REWARDS_SPRITE_NAME_GAME_0;
 		cars.Add(dailyRewardCar);
@@ -103,13 +104,12 @@ public static partial class World
 		Add<Camera>("MainCamera", null).gameObject.tag = "MainCamera";
 		GameObject root = Add("UI Root", null, false);
 		Add<UIPanel>("pnMenu", root.transform);
-		GUIMenuLogic menu = root.AddComponent<GUIMenuLogic>();
-		menu.currentCar = Spawn(Manager.Instance.carsInfoPrefabs[Manager.Instance.GetIndexArrayPosFromId(Manager.Instance.indexCurrentCar)].idName, "MenuCar");
+		root.AddComponent<GUIMenuLogic>();
 		root.SetActive(true);
 	}
 
 	/// <summary>
-	/// Level 2: the road with the workshop, the player's car and the road's behaviours.
+	/// Level 2: the road with the workshop, another car and the road's behaviours.
 	/// </summary>
 	private static void BuildRoad()
 	{
@@ -130,6 +130,18 @@ public static partial class World
 		responsive.adjustToLeft = true;
 		root.SetActive(true);
 
+		GameObject workshop = Add("Workshop", null, false);
+		WorkshopDoorLogic door = workshop.AddComponent<WorkshopDoorLogic>();
+		door.doorAnimator = Add<Animator>("Door", workshop.transform);
+		door.spawnPoint = Add("SpawnPoint", workshop.transform).transform;
+		door.spawnPoint.position = new Vector3(20, 0, 5);
+		workshop.AddComponent<InfoWorkshop>();
+		Add<WorkshopDoorEventTrigger>("DoorOpen", workshop.transform).eventTriggerType = WorkshopDoorEventTrigger.WorkshopDoorEventTriggerType.OpenDoor;
+		Add<WorkshopDoorEventTrigger>("DoorInside", workshop.transform).eventTriggerType = WorkshopDoorEventTrigger.WorkshopDoorEventTriggerType.CarInside;
+		workshop.SetActive(true);
+
+		// The game places the player's car when its logic wakes: the workshop stands before it, and
+		// the other car after the player's.
 		GameObject logic = Add("GameLogic", null, false);
 		GameLogic gameLogic = logic.AddComponent<GameLogic>();
 		gameLogic.checkPointPrefab = Add("Checkpoint", logic.transform);
@@ -137,17 +149,7 @@ public static partial class World
 		Fill(logic.AddComponent<SendAnalyticsOnLoad>(), "zoneName", "zone_city");
 		logic.SetActive(true);
 
-		Spawn("Car0", "Car");
 		Spawn("Car3", "OtherCar");
-
-		GameObject workshop = Add("Workshop", null, false);
-		WorkshopDoorLogic door = workshop.AddComponent<WorkshopDoorLogic>();
-		door.doorAnimator = Add<Animator>("Door", workshop.transform);
-		door.spawnPoint = Add("SpawnPoint", workshop.transform).transform;
-		workshop.AddComponent<InfoWorkshop>();
-		Add<WorkshopDoorEventTrigger>("DoorOpen", workshop.transform).eventTriggerType = WorkshopDoorEventTrigger.WorkshopDoorEventTriggerType.OpenDoor;
-		Add<WorkshopDoorEventTrigger>("DoorInside", workshop.transform).eventTriggerType = WorkshopDoorEventTrigger.WorkshopDoorEventTriggerType.CarInside;
-		workshop.SetActive(true);
 
 		GameObject pedestrian = Add("Pedestrian", null, false);
 		pedestrian.AddComponent<Rigidbody>();

@@ -15,6 +15,7 @@ public static class SettingsManager
 
 	private const string KEY_STARTER_PACK = "keyStarterPackBoughtOrEnded";
 	private const string KEY_CAR_COLOR = "keyCarColor";
+	private const string KEY_CAR_PACKS_BOUGHT = "keyCarPacksBought";
 
 	public static DateTime GetTime(string key)
 	{
@@ -73,6 +74,16 @@ public static class SettingsManager
 		PlayerPrefs.SetFloat(key + "g", color.g);
 		PlayerPrefs.SetFloat(key + "b", color.b);
 		PlayerPrefs.SetFloat(key + "a", color.a);
+	}
+
+	public static int GetCarPacksBought()
+	{
+		return PlayerPrefs.GetInt(KEY_CAR_PACKS_BOUGHT, 0);
+	}
+
+	public static void SetCarPacksBought(int count)
+	{
+		PlayerPrefs.SetInt(KEY_CAR_PACKS_BOUGHT, count);
 	}
 
 	public static bool GetStarterPackBoughtOrEnded()

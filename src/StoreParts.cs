@@ -72,16 +72,20 @@ public class UIAutoResizeLabel : MonoBehaviour
 }
 
 /// <summary>
-/// The player's statistics.
+/// The player's statistics; the car packs bought are kept in the prefs.
 /// </summary>
 public class Stats
 {
 	public float metersDrove;
-	public int carPacksBought;
+
+	public int carPacksBought
+	{
+		get { return SettingsManager.GetCarPacksBought(); }
+	}
 
 	public void AddCarPackBought()
 	{
-		carPacksBought++;
+		SettingsManager.SetCarPacksBought(carPacksBought + 1);
 	}
 }
 

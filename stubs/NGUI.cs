@@ -259,6 +259,12 @@ public class UIColorPicker : MonoBehaviour
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 	Color mValue = Color.white;
 
+	/// Starting, the picker reports its starting value once.
+	void Start()
+	{
+		Notify();
+	}
+
 	public Color value
 	{
 		get { return mValue; }

@@ -106,7 +106,8 @@ public class DailyRewardTests : StoreTest
 		Assert.Equal(0, Credits);
 
 		Run("click OkInfoReward", "wait 0.1");
-		Assert.Equal(25, Manager.Instance.carUnlockedId);
+		Assert.Equal(25, Manager.Instance.guiMenuLogic.currentCar.GetComponent<InfoCar>().id);
+		Assert.Equal(-1, Manager.Instance.carUnlockedId);
 		Assert.Null(Manager.Instance.guiStoreLogic);
 		Assert.Equal(1, Application.loadedLevel);
 

@@ -27,6 +27,21 @@ public class RoadTests : WorldTest
 	}
 
 	[Fact]
+	public void CarComesBackFromTheWorkshopInItsPaintAtTheDoor()
+	{
+		Color paint = new Color(0.2f, 0.4f, 0.6f);
+		SettingsManager.SetCarColor(1, paint);
+		Run("set Manager indexCurrentCar 1", "set Manager gameMode Checkpoint", "set Checkpoint actualIndex 5", "enter DoorInside Car", "wait 0.1", "key Escape");
+		Frames(1, 1f);
+
+		Assert.Equal(2, Application.loadedLevel);
+		Assert.Equal(1, Find<InfoCar>("Car").id);
+		Assert.Equal(paint, Find<CarVisuals>("Car").Body.renderer.material.color);
+		Assert.Equal(new Vector3(20, 0, 5), Find<Transform>("Car").position);
+		Assert.Equal(5, Find<CheckpointLogic>("Checkpoint").actualIndex);
+	}
+
+	[Fact]
 	public void DoorIgnoresUntaggedAndUnpaintableBodies()
 	{
 		Run("enter DoorOpen Pedestrian");
@@ -47,8 +62,7 @@ public class RoadTests : WorldTest
 		Assert.Equal(-22.5f, animator.GetFloat("Direction"));
 		Assert.Equal(RigidbodyConstraints.FreezeRotation, Find<Rigidbody>("Pedestrian").constraints);
 
-		Find<Rigidbody>("Pedestrian").velocity = new Vector3(0, 0, 2);
-		Run("set Pedestrian targetSpeed 0.5");
+		Run("set Pedestrian Rigidbody.velocity.z 2", "set Pedestrian targetSpeed 0.5");
 		Assert.Equal(0f, animator.GetFloat("Speed"));
 	}
 

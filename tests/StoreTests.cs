@@ -72,6 +72,7 @@ public class StoreTests : WorldTest
 		World.Boot(prefs);
 		OpenStore("click ShowThisPack");
 		Assert.True(Active("PackBought"));
+		Assert.Equal(1, Manager.Instance.stats.carPacksBought);
 		Assert.All(new[] { 1, 2, 3 }, id => Assert.True(SettingsManager.IsCarBought("keyCar" + id)));
 	}
 
@@ -137,6 +138,14 @@ public class StoreTests : WorldTest
 
 		Run("key Escape", "click OpenStore", "click ShowThisPack");
 		Assert.Equal(3, Manager.Instance.guiStoreLogic.currentCar.GetComponent<InfoCar>().id);
+
+		Run("click ShowStore", "click ShowThisInfoPack");
+		Frames(1, 1f);
+		Run("click UpArrow");
+		Frames(1, 1f);
+		Run("click RightArrow");
+		Assert.Equal(new[] { 4, 25, 5 }, Manager.Instance.guiStoreLogic.currentCars.Select(c => c.GetComponent<InfoCar>().id));
+		Assert.Equal(5, Manager.Instance.guiStoreLogic.currentCar.GetComponent<InfoCar>().id);
 	}
 
 	[Fact]

@@ -41,7 +41,7 @@ public class WorkshopTests : WorldTest
 		Assert.Equal(Red, Body);
 
 		Run("pick 0 0 1");
-		Assert.Equal(Red, Body);
+		Assert.Equal(Color.blue, Body);
 		Run("pick 0 1 0");
 		Assert.Equal(Color.green, Body);
 		Assert.Equal(Color.green, car.GetComponent<CarVisuals>().paintableLODMesh[0].material.color);
@@ -53,10 +53,11 @@ public class WorkshopTests : WorldTest
 	{
 		Credits = 120;
 		EnterWorkshop();
-		string output = Run("pick 0 0 1", "pick 0 1 0", "click ApplyPaintJob_Currency");
+		string output = Run("pick 0 1 0", "click ApplyPaintJob_Currency");
 		Assert.Contains("customization {car_id=Car0, currency_type=currency}", output);
 		Assert.Equal(70, Credits);
 		AssertBackToDriving();
+		Assert.Equal(Color.green, Find<CarVisuals>("Car").Body.renderer.material.color);
 		EnterWorkshop();
 		Assert.Equal(Color.green, Body);
 	}
@@ -66,7 +67,7 @@ public class WorkshopTests : WorldTest
 	{
 		Credits = 49;
 		EnterWorkshop();
-		Run("pick 0 0 1", "pick 0 1 0", "click ApplyPaintJob_Currency");
+		Run("pick 0 1 0", "click ApplyPaintJob_Currency");
 		Assert.NotNull(Manager.Instance.guiStoreLogic);
 		Assert.Equal(49, Credits);
 	}
@@ -92,7 +93,7 @@ public class WorkshopTests : WorldTest
 	public void LeavingConfirmsAnUnappliedPreview()
 	{
 		EnterWorkshop();
-		Run("pick 0 0 1", "pick 0 1 0", "key Escape");
+		Run("pick 0 1 0", "key Escape");
 		Assert.Equal("Unapplied paint job", Text("lbConfirmationTitle"));
 		Run("click Yes");
 		Assert.Equal(Red, Body);
@@ -108,7 +109,7 @@ public class WorkshopTests : WorldTest
 	{
 		EnterWorkshop();
 		Assert.False(Active("VideoRewardForPaintJob"));
-		string output = Run("pick 0 0 1", "pick 0 1 0", "send GUIWorkshopLogic ShowVideoRewardForPaintJob");
+		string output = Run("pick 0 1 0", "send GUIWorkshopLogic ShowVideoRewardForPaintJob");
 		Assert.Contains("customization {car_id=Car0, currency_type=video}", output);
 		Assert.Contains("rewarded_video {adplacement=workshop}", output);
 		Assert.Equal(Color.green, SettingsManager.GetCarColor(0, Red));
