@@ -199,7 +199,7 @@ public class GUIStoreLogic : GUILogic
             ShowStarterPackBought();
         }
 
-        DestroyImmediate(GameObject.Find("Camera").transform.Find("pnStore/Scroll View/Grid/Watch a video").gameObject);
+        GameObject.Find("Camera").transform.Find("pnStore/Scroll View/Grid/Watch a video").gameObject.SetActive(false);
 
         Debug.Log("devlog--pnstore--miniPack"+GameObject.Find("Camera").transform.Find("pnStore/Scroll View/Grid/MiniPack/btClaim/Label").gameObject.GetComponent<UILabel>().text);
 
@@ -618,6 +618,7 @@ public class GUIStoreLogic : GUILogic
         }
         else
         {
+            NGUITools.SetActive(spCarReward.gameObject, false);
             NGUITools.SetActive(wdContainerCreditsReward.gameObject, true);
         }
         
@@ -1018,9 +1019,9 @@ public class GUIStoreLogic : GUILogic
                 }
             } 
 
-            // Moves that car into slot 1, the slot the back view starts on. For example, with cars
+            // Moves that car (if any) into slot 1, the slot the back view starts on. For example, with cars
             // [A, B, C] where C is not purchasable, indexFake is 2 and load becomes [A, C, B].
-            if (indexFake != 1)
+            if (indexFake != 1 && indexFake != -1)
             {
                 InfoCar swap = load[1];
                 load[1] = load[indexFake];
@@ -1346,7 +1347,7 @@ public class GUIStoreLogic : GUILogic
                     // The Unity null check guards against a destroyed spinner car.
                     if(currentCars[arrowIndex])
                     {
-                        NGUITools.SetActive(btBuyCar.gameObject, currentCars[arrowIndex].GetComponent<InfoCar>().purchasable );
+                        NGUITools.SetActive(btBuyCar.gameObject, currentCars[arrowIndex].GetComponent<InfoCar>().purchasable && ! currentCars[arrowIndex].GetComponent<InfoCar>().isBought );
                     }
 
                     InfoCar infoCar = currentCars[arrowIndex].GetComponent<InfoCar>();

@@ -358,9 +358,9 @@ public class GUIWorkshopLogic : GUILogic, GUIFacebookScreenshotModeExtension
 
 	public void SetBackButtonFunctionToLast ()
 	{
-		// Leaving screenshot mode sets back to BackToDriving directly, without the unsaved-paint
+		// Leaving screenshot mode restores the default back action, with the unsaved-paint
 		// confirmation.
-		backButton.function = GUIWorkshopButton.WorkshopButtonFunction.BackToDriving;
+		backButton.function = GUIWorkshopButton.WorkshopButtonFunction.BackToDrivingConfirmation;
 	}
 
 	public void SetBackButtonFunctionToResumeScreenshot ()

@@ -47,7 +47,8 @@ public class InternetTimeUtility : MonoBehaviour
     float timeWhenTimeUpdated = -1f;
 
     /// <summary>
-    /// Last decoded server time, written by GetNetworkTime and set to null when an attempt throws.
+    /// Last decoded server time, written by GetNetworkTime and set to null by Init and when an
+    /// attempt throws.
     /// </summary>
     DateTime? dateStatic = null;
     #endregion
@@ -58,13 +59,16 @@ public class InternetTimeUtility : MonoBehaviour
 
     #region Funciones del ciclo de vida del objeto
     /// <summary>
-    /// Runs when the remote configuration loads; it reloads the server list and clears the held
-    /// time, so HasTimeFromInternet is false until a server answers again.
+    /// Runs when the remote configuration loads; it stops an update still running, reloads the
+    /// server list and clears the held time, so HasTimeFromInternet is false until a server
+    /// answers again.
     /// </summary>
     public void Init()
     {
+        StopAllCoroutines();
         servers = MySingleton<Manager>.Instance.timeManager.GetTimeServers();
         timeFromInternet = null;
+        dateStatic = null;
         StartCoroutine(UpdateTimeFromInternet());
     }
 
@@ -123,7 +127,7 @@ public class InternetTimeUtility : MonoBehaviour
         DateTime result;
         result = GetTimeFromInternet();
         // Only the Hours part of the local UTC offset is added, so a +05:30 zone adds 5 hours.
-        result = result.AddHours(System.DateTime.Now.Subtract(System.DateTime.UtcNow).Hours);
+        result = result.AddHours(System.DateTimeOffset.Now.Offset.Hours);
 
         return result;
     }

@@ -24,8 +24,8 @@ public class PedestrianController : MonoBehaviour
 
 	void UpdateSpeed (out float carSpeed)
 	{
-		// Reports the world-space Z velocity as the car speed the AI expects.
-		carSpeed = body.velocity.z;
+		// Reports the velocity along the walker's own forward axis as the car speed the AI expects.
+		carSpeed = transform.InverseTransformDirection(body.velocity).z;
 	}
 	
 	void OnAIUpdate (float steering, float brake, float throttle, bool isUpSideDown)

@@ -55,6 +55,6 @@ public class PhotoModeTests : WorldTest
 		Run("key Escape", "key Escape");
 		Assert.True(Active("pnWorkshop"));
 		Assert.False(Active("pnFraming"));
-		Assert.Equal("BackToDriving", Back);
+		Assert.Equal("BackToDrivingConfirmation", Back);
 	}
 }

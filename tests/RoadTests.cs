@@ -64,6 +64,10 @@ public class RoadTests : WorldTest
 
 		Run("set Pedestrian Rigidbody.velocity.z 2", "set Pedestrian targetSpeed 0.5");
 		Assert.Equal(0f, animator.GetFloat("Speed"));
+
+		Run("set Pedestrian Transform.localRotation.y 0.7071068", "set Pedestrian Transform.localRotation.w 0.7071068",
+			"set Pedestrian Rigidbody.velocity.z 0", "set Pedestrian Rigidbody.velocity.x 2");
+		Assert.Equal(0f, animator.GetFloat("Speed"));
 	}
 
 	[Fact]

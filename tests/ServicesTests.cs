@@ -25,7 +25,22 @@ public class ServicesTests : WorldTest
 		Assert.Contains(" UTC desde 127.0.0.1 ", output);
 		Assert.True(Find<InternetTimeUtility>("Manager").HasTimeFromInternet());
 		Assert.InRange((now - ready).TotalSeconds, -1, 1);
-		Assert.InRange((DateTime.Now - Manager.Instance.timeManager.GetTimeFromInternetPlusLocalTimenZone()).TotalSeconds, -1, 1);
+
+		string zone = Environment.GetEnvironmentVariable("TZ");
+		Environment.SetEnvironmentVariable("TZ", "Etc/GMT-3");
+		TimeZoneInfo.ClearCachedData();
+		try
+		{
+			Assert.InRange((DateTime.Now - Manager.Instance.timeManager.GetTimeFromInternetPlusLocalTimenZone()).TotalSeconds, -1, 1);
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("TZ", zone);
+			TimeZoneInfo.ClearCachedData();
+		}
+
+		output = Run("send Manager Init", "send Manager Init", "wait 1.5");
+		Assert.Single(Regex.Matches(output, " UTC desde "));
 	}
 
 	[Fact]

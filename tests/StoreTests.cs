@@ -31,6 +31,10 @@ public class StoreTests : WorldTest
 		Assert.DoesNotContain("Watch a video/btClaim/Label:", output);
 		Assert.False(Active("pnStarterPack"));
 
+		Run("set Store GUIStoreLogic.enabled False", "set Store GUIStoreLogic.enabled True");
+		Assert.False(Active("UI Root"));
+		Assert.False(Active("Watch a video"));
+
 		output = Run("key Escape", "show", "key Escape");
 		Assert.Contains("UI Root/pnWorkshop/lbCredits: 120", output);
 		Assert.Null(Manager.Instance.guiStoreLogic);
@@ -124,6 +128,14 @@ public class StoreTests : WorldTest
 		Assert.True(Active("BuyThisCar"));
 		Assert.False(Active("SoloPack"));
 
+		Credits = 3500;
+		Run("click BuyThisCar", "click DownArrow");
+		Frames(1, 1f);
+		Run("click UpArrow");
+		Frames(1, 1f);
+		Assert.False(Active("BuyThisCar"));
+		Assert.Equal(0, Credits);
+
 		Run("click LeftArrow");
 		Frames(1, 1f);
 		Run("click LeftArrow");
@@ -146,6 +158,14 @@ public class StoreTests : WorldTest
 		Run("click RightArrow");
 		Assert.Equal(new[] { 4, 25, 5 }, Manager.Instance.guiStoreLogic.currentCars.Select(c => c.GetComponent<InfoCar>().id));
 		Assert.Equal(5, Manager.Instance.guiStoreLogic.currentCar.GetComponent<InfoCar>().id);
+	}
+
+	[Fact]
+	public void PackOfCarsAllSoldAloneKeepsItsOrder()
+	{
+		Manager.Instance.carsInfoPrefabs.First(c => c.id == 3).purchasable = true;
+		OpenStore("set Manager Manager.selectedGame SanFrancisco", "click ShowThisPack");
+		Assert.Equal(new[] { 1, 2, 3 }, Manager.Instance.guiStoreLogic.currentCars.Select(c => c.GetComponent<InfoCar>().id));
 	}
 
 	[Fact]
