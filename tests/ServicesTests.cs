@@ -24,14 +24,16 @@ public class ServicesTests : WorldTest
 
 		Assert.Contains(" UTC desde 127.0.0.1 ", output);
 		Assert.True(Find<InternetTimeUtility>("Manager").HasTimeFromInternet());
-		Assert.InRange((now - ready).TotalSeconds, -1, 1);
+		// The time is stored after the half-second pause that follows each attempt, so it runs that
+		// much behind, more on a slow first run.
+		Assert.InRange((now - ready).TotalSeconds, 0, 2);
 
 		string zone = Environment.GetEnvironmentVariable("TZ");
 		Environment.SetEnvironmentVariable("TZ", "Etc/GMT-3");
 		TimeZoneInfo.ClearCachedData();
 		try
 		{
-			Assert.InRange((DateTime.Now - Manager.Instance.timeManager.GetTimeFromInternetPlusLocalTimenZone()).TotalSeconds, -1, 1);
+			Assert.InRange((DateTime.Now - Manager.Instance.timeManager.GetTimeFromInternetPlusLocalTimenZone()).TotalSeconds, 0, 2);
 		}
 		finally
 		{
