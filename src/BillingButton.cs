@@ -38,8 +38,7 @@ public class BillingButton : MonoBehaviour {
 				Debug.Log("dravobexBillingButton:"+_productId);
             MyAdsManager.Instance.ShowAd(MyAdsTypes.interstitial, "mediacoin");
 				InitPurchase(_productId);
-            // This literal must equal MultigameResources.MINI_PACK_ID_GAME_0.
-            if (_productId == "com.aim.racing.minipack")
+            if (_productId == MultigameResources.MINI_PACK_ID_GAME_0)
             {
                 flag = 2;
                 GameObject.Find("Camera").transform.Find("pnStore/Scroll View/Grid/MiniPack/btClaim/Label").gameObject.GetComponent<UILabel>().text = "稍后领取";

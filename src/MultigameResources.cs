@@ -73,9 +73,7 @@ public class MultigameResources : MonoBehaviour {
     public const int CAR_DAILY_REWARDS_ID_GAME_0 = 25;
 
     /// <summary>
-    /// Product IDs must match those registered in the store and the billing setup. BillingButton
-    /// compares the mini pack ID as a string literal, so renaming MINI_PACK_ID_GAME_0 here alone
-    /// stops that button's lock.
+    /// Product IDs must match those registered in the store and the billing setup.
     /// </summary>
     public const string REMOVE_ADS_PURCHASE_ID_GAME_0 = "com.aim.racing.removeads";
 
