@@ -7,7 +7,7 @@ public class DailyRewardLogic : MonoBehaviour
 	public const string KEY_DAILY_REWARD_DAY = "keyDailyRewardDay";
 	public const string KEY_LAST_TIME_DAILY_REWARD_CLAIMED = "keyLastDailyRewardClaimed";
 	public const string KEY_FIRST_TIME_LAST_DAY_DAILY_REWARD = "keyFirstTimeLastDayDayliReward";
-	public const int KEY_TOTAL_REWARDS = 5;
+	public const int TOTAL_REWARDS = 5;
 	//dependencies
 	//dependencies
 	//dependencies
@@ -37,9 +37,9 @@ public class DailyRewardLogic : MonoBehaviour
             currentDateTime = currentDateTime.AddDays(2);
            
         }
-        double elapsedMinutes = currentDateTime.Date.Subtract(lastClaimedTime.Date).TotalHours;
+        double elapsedHours = currentDateTime.Date.Subtract(lastClaimedTime.Date).TotalHours;
 
-        if(lastClaimedTime.Ticks > 1 && elapsedMinutes > 24)
+        if(lastClaimedTime.Ticks > 1 && elapsedHours > 24)
         {            
             guiStoreLogic.flagReset = true;
             Reset();
@@ -146,7 +146,7 @@ public class DailyRewardLogic : MonoBehaviour
 		ManagerAnalytics.instance.FireRetentionClaim ("daily", (currentDay+1).ToString());
 		#endif
 		guiStoreLogic.UpdateCredits ();
-        if (currentDay >= KEY_TOTAL_REWARDS)
+        if (currentDay >= TOTAL_REWARDS)
 			Reset (true); 
 		else
 			NextDay (currentDay);
@@ -154,7 +154,7 @@ public class DailyRewardLogic : MonoBehaviour
 
 	void NextDay(int currentDay)
 	{
-		SettingsManager.SetDayForDailyReward((currentDay +1) % KEY_TOTAL_REWARDS);
+		SettingsManager.SetDayForDailyReward((currentDay +1) % TOTAL_REWARDS);
 		SettingsManager.SetTime (KEY_LAST_TIME_DAILY_REWARD_CLAIMED, Manager.Instance.timeManager.GetTimeFromInternetPlusLocalTimenZone ());
 		Manager.Instance.taskManager.taskDaily = Manager.Instance.taskManager.InitTaskDaily();
         UpdateDailyReward();		
