@@ -368,7 +368,7 @@ public class GUIStoreLogic : GUILogic
     public void UpdateRewards()
     {
         // Mostramos el coche, por dia afortado siempre y cuando no lo tenga ya comprado, si no, se muestra la cantidad de creditos
-        if (!SettingsManager.IsFirstTimeLastDayReward("keyFirstTimeLastDayDayliReward") ||
+        if (!SettingsManager.IsFirstTimeLastDayReward(DailyRewardLogic.KEY_FIRST_TIME_LAST_DAY_DAILY_REWARD) ||
              SettingsManager.IsCarBought("keyCar" + dailyRewardCarID.ToString()) )
         {
             NGUITools.SetActive(spriteCar.gameObject, false);
@@ -490,7 +490,7 @@ public class GUIStoreLogic : GUILogic
     /// </summary>
     public void CanCollectLogic( int day )
     {
-        for (int i = 0; i < 5; ++i)
+        for (int i = 0; i < DailyRewardLogic.TOTAL_REWARDS; ++i)
         { 
             if ( i < day)
             { 
@@ -516,7 +516,7 @@ public class GUIStoreLogic : GUILogic
     /// </summary>
     public void CannotCollectLogic( int day )
     {
-        for (int i = 0; i < 5; ++i)
+        for (int i = 0; i < DailyRewardLogic.TOTAL_REWARDS; ++i)
         { 
             if ( i < day)
             { 
@@ -542,7 +542,7 @@ public class GUIStoreLogic : GUILogic
     {
         if (!lastDay)
         {
-            for (int i = 0; i < 5; ++i)
+            for (int i = 0; i < DailyRewardLogic.TOTAL_REWARDS; ++i)
             {
                 if (i == 0)
                 {
@@ -560,7 +560,7 @@ public class GUIStoreLogic : GUILogic
         }
         else
         {
-            for (int i = 0; i < 5; ++i)
+            for (int i = 0; i < DailyRewardLogic.TOTAL_REWARDS; ++i)
             { 
                 if( i == 0 )
                 {
