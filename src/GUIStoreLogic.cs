@@ -678,7 +678,7 @@ public class GUIStoreLogic : GUILogic
         this.fromStore = fromStore;
         currentPack = pack;
 
-        if ((bool)lbPackName)
+        if (lbPackName)
         {
             NGUITools.SetActive(lbPackName.gameObject, true);
             lbPackName.text = Localization.Get(MySingleton<Manager>.Instance.GetPackNameKey(currentPack));
@@ -761,10 +761,10 @@ public class GUIStoreLogic : GUILogic
         this.fromStore = fromStore;
         currentPack = infoPack.packId;
 
-        if ((bool)lbPackName)
+        if (lbPackName)
         {
             NGUITools.SetActive(lbPackName.gameObject, false);
-            if ((bool)lbPackName)
+            if (lbPackName)
             {
                 NGUITools.SetActive(lbPackName.gameObject, true);
                 lbPackName.text = Localization.Get(infoPack.packNameKey);
@@ -927,7 +927,6 @@ public class GUIStoreLogic : GUILogic
     public void PutCarSpinner(int carId)
     {
       
-        bool carAlreadyInstantiated = true;
         MySingleton<Manager>.Instance.indexLastCarInstantiate = carId;
 
         // The old car is destroyed before the new one is created, so only one car is ever parented
@@ -966,7 +965,6 @@ public class GUIStoreLogic : GUILogic
             }
 
 
-            carAlreadyInstantiated = false;
             currentCar.transform.parent = spinner[0].transform;
         }
 
