@@ -853,14 +853,14 @@ public class GUIStoreLogic : GUILogic
 
         // Only cars not yet owned are unlocked and reported to analytics, so owned cars are not
         // counted twice.
-        foreach (InfoCar infoCar2 in MySingleton<Manager>.Instance.carsInfoPrefabs)
+        foreach (InfoCar infoCar in MySingleton<Manager>.Instance.carsInfoPrefabs)
         {
-            if (infoCar2.purchasablePack == currentPack) 
+            if (infoCar.purchasablePack == currentPack) 
             {
-                if (! infoCar2.isBought)
+                if (! infoCar.isBought)
                 {
-                    infoCar2.isBought = true;
-                    ManagerAnalytics.instance.FireCarUnlocked (infoCar2.idName, "currency_pack");
+                    infoCar.isBought = true;
+                    ManagerAnalytics.instance.FireCarUnlocked (infoCar.idName, "currency_pack");
                 }
             }
         }
@@ -983,9 +983,9 @@ public class GUIStoreLogic : GUILogic
         if ( MySingleton<Manager>.Instance.indexLastPackInstantiate != InfoCar.PurchasablePack.none 
              && MySingleton<Manager>.Instance.indexLastPackInstantiate != pack )
         {
-            foreach (GameObject currenCarPrefab in currentCars)
+            foreach (GameObject spinnerCar in currentCars)
             {
-                NGUITools.Destroy(currenCarPrefab);
+                NGUITools.Destroy(spinnerCar);
             }
 
             MySingleton<Manager>.Instance.alreadyLoaded = false;
@@ -1001,14 +1001,14 @@ public class GUIStoreLogic : GUILogic
             // hold exactly that many cars.
             InfoCar[] load = new InfoCar[currentCars.Length];
 
-            foreach (InfoCar infoCar2 in MySingleton<Manager>.Instance.carsInfoPrefabs)
+            foreach (InfoCar infoCar in MySingleton<Manager>.Instance.carsInfoPrefabs)
             {
-                if( infoCar2.purchasablePack == pack)
+                if( infoCar.purchasablePack == pack)
                 {
-                    load[aux] = infoCar2;
+                    load[aux] = infoCar;
 
                     // Remembers the first car of the pack that is not purchasable on its own.
-                    if ( indexFake == -1 && ! infoCar2.purchasable)
+                    if ( indexFake == -1 && ! infoCar.purchasable)
                     {
                          indexFake = aux;
                     }
