@@ -83,7 +83,7 @@ public class GUIWorkshopButton : MonoBehaviour {
 			case WorkshopButtonFunction.ScreenshotMode:
 				// The zone name must contain an underscore, and the text after the first one is
 				// reported. For example, "city_north" reports "north".
-				string[] parts = MySingleton<Manager>.Instance.currentLevelZoneName.ToString().Split('_');
+				string[] parts = MySingleton<Manager>.Instance.currentLevelZoneName.Split('_');
 				ManagerAnalytics.instance.FirePhotoMode(MySingleton<Manager>.Instance.guiWorkshopLogic.currentCar.GetComponent<InfoCar>().idName, "workshop", parts[1]);
 				GUIFacebookScreenshotMode.Instance().ScreenshotMode();
 				break;

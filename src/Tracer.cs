@@ -7,8 +7,7 @@ public class Tracer : MonoBehaviour
   /// </summary>
   void OnEnable()
   {
-    string strStackTrace = System.Environment.StackTrace;
-    Debug.LogError(strStackTrace);
+    Debug.LogError(System.Environment.StackTrace);
   }
 
   void Update()

@@ -89,14 +89,12 @@ public class krptAES{
 
 	public byte[] GetBytes(string str)
 	{
-		byte[] bytes = Encoding.UTF8.GetBytes(str);
-		return bytes;
+		return Encoding.UTF8.GetBytes(str);
 	}
 
 	public string GetString(byte[] bytes)
 	{
-		string str = Encoding.UTF8.GetString(bytes);
-		return str;
+		return Encoding.UTF8.GetString(bytes);
 	}
 
 }
