@@ -994,7 +994,7 @@ public class GUIStoreLogic : GUILogic
 
         if ( ! MySingleton<Manager>.Instance.alreadyLoaded )
         {
-            int aux = 0;
+            int loadIndex = 0;
             int indexFake = -1;
 
             // The load array has one slot per entry in currentCars, so the pack is expected to
@@ -1005,15 +1005,15 @@ public class GUIStoreLogic : GUILogic
             {
                 if( infoCar.purchasablePack == pack)
                 {
-                    load[aux] = infoCar;
+                    load[loadIndex] = infoCar;
 
                     // Remembers the first car of the pack that is not purchasable on its own.
                     if ( indexFake == -1 && ! infoCar.purchasable)
                     {
-                         indexFake = aux;
+                         indexFake = loadIndex;
                     }
 
-                    aux++;
+                    loadIndex++;
                 }
             } 
 

@@ -47,18 +47,18 @@ public class UIResponsive : MonoBehaviour
 		float scaleValue = scaleCurve.Evaluate(screenWidthLimit / screenSize.x);
 		float evalAdjustAnchorsCurve = adjustAnchorsCurve.Evaluate(screenWidthLimit / screenSize.x);
 
-		int value1 = Mathf.RoundToInt(originalLeftAnchor.absolute * scaleValue);
-		int value2 = Mathf.RoundToInt(originalRightAnchor.absolute * scaleValue);
+		int leftAnchorValue = Mathf.RoundToInt(originalLeftAnchor.absolute * scaleValue);
+		int rightAnchorValue = Mathf.RoundToInt(originalRightAnchor.absolute * scaleValue);
 		
 		// The extra adjustment is weighted by the second curve and applies only on a side whose
 		// adjust flag is set.
-		float adjustToLeftValue = value1 + (leftAnchorAdjust * evalAdjustAnchorsCurve);
-		float adjustToRightValue = value2 + (rightAnchorAdjust * evalAdjustAnchorsCurve);
+		float adjustToLeftValue = leftAnchorValue + (leftAnchorAdjust * evalAdjustAnchorsCurve);
+		float adjustToRightValue = rightAnchorValue + (rightAnchorAdjust * evalAdjustAnchorsCurve);
 
 		uiWidget.gameObject.transform.localScale = Vector3.one * scaleValue;
 
-		uiWidget.leftAnchor.absolute = (adjustToLeft) ? Mathf.RoundToInt(adjustToLeftValue) : value1;
-		uiWidget.rightAnchor.absolute = (adjustToRight) ? Mathf.RoundToInt(adjustToRightValue) : value2;	
+		uiWidget.leftAnchor.absolute = (adjustToLeft) ? Mathf.RoundToInt(adjustToLeftValue) : leftAnchorValue;
+		uiWidget.rightAnchor.absolute = (adjustToRight) ? Mathf.RoundToInt(adjustToRightValue) : rightAnchorValue;	
 		uiWidget.topAnchor.absolute = Mathf.RoundToInt(originalTopAnchor.absolute * scaleValue);
 		uiWidget.bottomAnchor.absolute = Mathf.RoundToInt(originalBottomAnchor.absolute * scaleValue);
 	}
